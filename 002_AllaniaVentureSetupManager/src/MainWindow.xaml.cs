@@ -664,6 +664,7 @@ namespace Allania.VentureSetupManager
                 }
 
                 var devices = VentureDeviceDriveViewModel.GetVentureDeviceFileViewModels();
+                VentureDeviceFiles = new ObservableImmutableList<VentureDeviceFileViewModel>(devices);
 
             }
             catch (Exception m)
