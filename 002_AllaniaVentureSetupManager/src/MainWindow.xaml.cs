@@ -39,9 +39,6 @@ namespace Allania.VentureSetupManager
                 // list.
                 _ventureManager.DeviceMounted += DeviceMounted;                       // Device connected or disconnected from PC
                 _ventureManager.DeviceDismounted += DeviceDismounted;
-                // The scan runs after the handlers are attached, so devices already connected at
-                // startup raise the same events.
-                _ventureManager.ScanDevices();
 
                 // Changing the selection is the only path that fills the form and enables the
                 // controls.
@@ -54,9 +51,12 @@ namespace Allania.VentureSetupManager
                 btnTraining.Click += (s, ex) => openLink();
                 btnTroubleshoot.Click += (s, ex) => openLink();
 
-                // The form starts cleared and disabled. ScanDevices runs earlier, so the controls
-                // are reset again afterward.
+                // The form starts cleared and disabled.
                 InitializedControl();
+
+                // The scan runs after the handlers are attached and the form is cleared, so devices
+                // already connected at startup raise the same events and fill the form.
+                _ventureManager.ScanDevices();
             }
             catch (Exception e)
             {
@@ -173,9 +173,9 @@ namespace Allania.VentureSetupManager
             // on the date on which this runs.
             TimeSpan curTime = DateTimeOffset.Now.Offset;
 
-            // Only exact whole and half-hour offsets from -8 to +12 are matched. For example
+            // Exact whole and half-hour offsets from -8 to +12 are matched. For example
             // UTC-05:00 gives TotalHours -5 and returns -5f. Any other offset, such as +5:45
-            // (5.75) or -10, falls through to 0f.
+            // (5.75) or -10, falls through and is returned as it is.
             if (curTime.TotalHours == -8)
             {
                 return -8f;
@@ -293,8 +293,8 @@ namespace Allania.VentureSetupManager
                 return 12f;
             }
 
-            // if current local time zone was not found, return 0f.
-            return 0f;
+            // if current local time zone was not found, return its offset in hours.
+            return (float)curTime.TotalHours;
         }
 
         private void Commit(object sender, EventArgs e)
@@ -536,12 +536,11 @@ namespace Allania.VentureSetupManager
                 }
 
 
-                // The "as" cast gives null when nothing is selected, for example after ItemsSource
-                // is replaced. In that case the controls are left untouched.
-                _ventureDevice = _listViewDevStatus.SelectedItem as VisionDevice;
-
-                if (_ventureDevice != null)
+                // Nothing is selected, for example after ItemsSource is replaced or a ctrl-click.
+                // In that case the device and the controls are left untouched.
+                if (_listViewDevStatus.SelectedItem is VisionDevice selected)
                 {
+                    _ventureDevice = selected;
                     //Display
                     this.tbxDeviceID.Text = _ventureDevice.SerialId;
                     // Each mapping follows the item order in MainWindow.xaml, where index 0 is the
