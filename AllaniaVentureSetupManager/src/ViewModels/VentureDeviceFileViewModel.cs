@@ -14,7 +14,7 @@ namespace Allania.VentureSetupManager.ViewModels
         private void NotifyPropertyChanged(String property)
         {
             if (PropertyChanged != null)
-                PropertyChanged(this, new PropertyChangedEventArgs(nameof(DeviceFileProgress)));
+                PropertyChanged(this, new PropertyChangedEventArgs(property));
         }
 
         public string Drive { get; set; }
@@ -89,9 +89,9 @@ namespace Allania.VentureSetupManager.ViewModels
                 int hash = (int)2166136261;
                 hash = (hash * 16777619) ^ (Drive == null ? 0 : Drive.GetHashCode());
                 hash = (hash * 16777619) ^ (DeviceId == null ? 0 : DeviceId.GetHashCode());
-                hash = (hash * 16777619) ^ (DeviceHashId == null ? 0 : DeviceHashId.GetHashCode());
+                hash = (hash * 16777619) ^ DeviceHashId.GetHashCode();
                 hash = (hash * 16777619) ^ (DeviceFiles == null ? 0 : DeviceFiles.GetHashCode());
-                hash = (hash * 16777619) ^ (DeviceUid == null ? 0 : DeviceUid.GetHashCode());
+                hash = (hash * 16777619) ^ DeviceUid.GetHashCode();
                 return hash;
             }
         }
